@@ -154,7 +154,7 @@ public static class Program
 		GameObject score = Make("ScoreManager");
 		score.tag = "ScoreManager";
 		score.AddComponent<ScoreManager>().myFont = new Font { name = "myFont" };
-		GameObject camera = Make("Main Camera", null, 0, 0);
+		GameObject camera = Make("Main Camera");
 		camera.tag = "MainCamera";
 		camera.transform.localPosition = new Vector3(0, 0, -10);
 		camera.AddComponent<Camera>();

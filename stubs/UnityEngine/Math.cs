@@ -59,17 +59,10 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>Where a label would be drawn; nothing is drawn.</summary>
 	public struct Rect
 	{
-		public float x, y, width, height;
-
-		public Rect(float x, float y, float width, float height)
-		{
-			this.x = x;
-			this.y = y;
-			this.width = width;
-			this.height = height;
-		}
+		public Rect(float x, float y, float width, float height) { }
 	}
 
 	public static class Mathf
