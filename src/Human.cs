@@ -60,6 +60,9 @@ public class Human : MonoBehaviour
         spriteFallGO = GameObject.Find("Human Fall Animation");
         spriteFall = spriteFallGO.GetComponent<PackedSprite>();
 		staticTransform = transform;
+		// Statics outlive a scene reload, and the coroutine that clears hitBySpikes stops with it.
+		isOnOuterSnake = true;
+		hitBySpikes = false;
 		
 		//SPEED STUFF
 		

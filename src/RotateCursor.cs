@@ -15,7 +15,7 @@ public class RotateCursor : MonoBehaviour {
 
 		// Spin only after the bring-in clip, or any other, stops.
 		if(!GetComponent<Animation>().isPlaying){
-			transform.RotateAround(transform.localPosition,Vector3.forward,Time.deltaTime*speed);
+			transform.RotateAround(transform.position,Vector3.forward,Time.deltaTime*speed);
 		}
 	}
 

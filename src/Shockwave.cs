@@ -3,13 +3,13 @@ using UnityEngine;
 public class Shockwave : MonoBehaviour {
 
 	float rotationSpeed = 80;
-	private static PackedSprite sprite;
+	private PackedSprite sprite;
 	private float rotationAmount;
 	private float totalRotationAmount;
 	private float alpha;
 	// Use this for initialization
 	void Start () {
-		sprite = GameObject.Find("Shockwave Animation").GetComponent<PackedSprite>();
+		sprite = transform.Find("Shockwave Animation").GetComponent<PackedSprite>();
 	}
 	
 	// Update is called once per frame

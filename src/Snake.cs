@@ -52,6 +52,8 @@ public class Snake : MonoBehaviour {
 		// Overwrites the value from the line above; the parent's Animation is the one that plays
 		// the bite clips.
 		anim = transform.parent.GetComponent<Animation>();
+		// An attack left running by a scene reload would otherwise block the next one.
+		ResetAttack();
 	}
 	
 	// Do Loopy Stuff

@@ -150,6 +150,9 @@ public class JobTests
 			+ "axis Player1 Horizontal 1\nwait 1\nshow Human\nwait 1\nshow Human\nwait 1\nshow Human\nwait 1\nshow Shockwave\n");
 		Assert.Contains("show Shockwave Animation at (-0.33, 0.32) angle 45.3 shown alpha 0.74\n6.28 log hit shockwave\n", output);
 		Assert.Contains("angle 218.8\nshow Human at (0.00, 0.00) angle 180.6\nshow Human at (0.00, 0.00) angle 140.3\nshow Shockwave: no such object", output);
+		// Two shockwaves at once: each fades its own sprite.
+		output = Play(TwoPlayers + "axis Player2 Horizontal -1\nwait 0.1\naxis Player2 Horizontal 0\nwait 1\naxis Player2 Horizontal -1\nwait 0.1\naxis Player2 Horizontal 0\nwait 3.5\nshow Shockwave Animation\n");
+		Assert.Contains("show Shockwave Animation at (0.18, -0.42) angle 203.3 shown alpha 0.20\n", output);
 	}
 
 	[Fact]
@@ -201,5 +204,11 @@ public class JobTests
 	public void EscapeLeavesTheGameForTheMenu()
 	{
 		Assert.EndsWith("3.17 scene MainMenu\n", Play(TwoPlayers + "press Escape\n"));
+		// Leaving on the inner side during a warning, then while knocked down, carries neither into the next game.
+		string again = "press Escape\nrelease Escape\n" + TwoPlayers;
+		string output = Play(TwoPlayers + "axis Player1 Vertical -1\nwait 0.1\naxis Player1 Vertical 0\naxis Player2 Vertical 1\nwait 0.1\naxis Player2 Vertical 0\nwait 0.2\n"
+			+ again + "axis Player2 Vertical 1\nwait 0.1\naxis Player2 Vertical 0\nwait 1.5\n" + again + "axis Player1 Horizontal 1\nwait 0.5\n");
+		Assert.Contains("6.77 anim Outer Attack Warning warning\n7.58 anim Outer Attack spikes\n7.58 sound spikeSound\n7.60 anim Human Fall Animation fall\n", output);
+		Assert.EndsWith("anim Human Animation Run\n", output);
 	}
 }

@@ -179,6 +179,11 @@ namespace UnityEngine
 			return (radians * 180 / System.MathF.PI + 360) % 360;
 		}
 
+		public Transform Find(string name)
+		{
+			return children.FirstOrDefault(child => child.gameObject.name == name);
+		}
+
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			N.Quaternion turn = N.Quaternion.CreateFromAxisAngle(N.Vector3.Normalize(axis.n), angle * System.MathF.PI / 180);
