@@ -254,16 +254,16 @@ public class Human : MonoBehaviour
 	{
 		isOnOuterSnake = true;
 		PlaySwitchSound();
-		spriteGO.transform.localPosition = new Vector3(spriteGO.transform.transform.localPosition.x, outsideYPosition, (spriteGO.transform).transform.localPosition.z);
-		spriteFallGO.transform.transform.localPosition = new Vector3(spriteFallGO.transform.transform.localPosition.x, outsideYPosition, spriteFallGO.transform.transform.localPosition.z);
+		spriteGO.transform.localPosition = new Vector3(spriteGO.transform.localPosition.x, outsideYPosition, spriteGO.transform.localPosition.z);
+		spriteFallGO.transform.localPosition = new Vector3(spriteFallGO.transform.localPosition.x, outsideYPosition, spriteFallGO.transform.localPosition.z);
 	}
 	
 	private static void MoveInner()
 	{
 		isOnOuterSnake = false;
 		PlaySwitchSound();
-		spriteGO.transform.localPosition = new Vector3(spriteGO.transform.transform.localPosition.x, insideYPosition, (spriteGO.transform).transform.localPosition.z);
-		spriteFallGO.transform.transform.localPosition = new Vector3(spriteFallGO.transform.transform.localPosition.x, insideYPosition, spriteFallGO.transform.transform.localPosition.z);
+		spriteGO.transform.localPosition = new Vector3(spriteGO.transform.localPosition.x, insideYPosition, spriteGO.transform.localPosition.z);
+		spriteFallGO.transform.localPosition = new Vector3(spriteFallGO.transform.localPosition.x, insideYPosition, spriteFallGO.transform.localPosition.z);
 	}
 
 	public static void Jump()
