@@ -281,7 +281,7 @@ public class Controls: MonoBehaviour
 		}
 	}
 
-    private System.Collections.IEnumerator OuterAttackCoroutine()
+    private IEnumerator OuterAttackCoroutine()
     {
         // Warning before attack
         Snake.isAttackingOuter = true;
@@ -303,7 +303,7 @@ public class Controls: MonoBehaviour
         }
     }
 
-    private System.Collections.IEnumerator InnerAttackCoroutine()
+    private IEnumerator InnerAttackCoroutine()
     {
         Snake.isAttackingInner = true;
         Snake.snakeAttackTime = Time.time;
