@@ -19,7 +19,7 @@ public class Shockwave : MonoBehaviour {
 		totalRotationAmount += rotationAmount;
 		// Fades linearly with rotation: at -90 degrees total, alpha is (-360+90)/-360 = 0.75; at
 		// -360 it reaches 0.
-		alpha = ((-360 - totalRotationAmount))/-360;
+		alpha = (-360 - totalRotationAmount)/-360;
 		sprite.SetColor(new Color(sprite.color.r, sprite.color.g, sprite.color.b, alpha));
 		// Removed after one full clockwise turn, about 4.5 seconds at 80 degrees per second.
 		if (totalRotationAmount <= -360) {
