@@ -13,7 +13,7 @@ public class MenuControl : MonoBehaviour
 	public MainMenuManager mmm;
 	private Animation thisAnimation;
 	public float delay = 0.5f;
-	private float timeSinceLastRead;
+	private float lastReadTime;
 	private int currentIndex;
 	private int maxIndex;
 	
@@ -42,9 +42,9 @@ public class MenuControl : MonoBehaviour
 			// every frame.
 			if(Input.GetKeyDown(KeyCode.DownArrow) || Input.GetAxis("Vertical") > 0.2f)
 			{
-				if(Time.realtimeSinceStartup - timeSinceLastRead > delay)
+				if(Time.realtimeSinceStartup - lastReadTime > delay)
 				{
-					timeSinceLastRead = Time.realtimeSinceStartup;
+					lastReadTime = Time.realtimeSinceStartup;
 					if(currentIndex < maxIndex -1)
 					{
 						buttons[currentIndex].buttonActive = false;
@@ -62,9 +62,9 @@ public class MenuControl : MonoBehaviour
 			// at slightly different tilt.
 			if(Input.GetKeyDown(KeyCode.UpArrow) || Input.GetAxis("Vertical") < -0.25f)
 			{
-				if(Time.realtimeSinceStartup - timeSinceLastRead > delay)
+				if(Time.realtimeSinceStartup - lastReadTime > delay)
 				{
-					timeSinceLastRead = Time.realtimeSinceStartup;
+					lastReadTime = Time.realtimeSinceStartup;
 					if(currentIndex > 0)
 					{
 						buttons[currentIndex].buttonActive = false;
