@@ -18,10 +18,10 @@ public class Controls: MonoBehaviour
 
 	private bool singlePlayer;
 	//-----AI Timers
-	private float LastTimeRunElapsed;
-	private float LastTimeActionElapsed;
-	private float LastTimeSnakeActionElapsed;
-	private float lastTimeBiteElapsed;
+	private float lastRunTime;
+	private float lastActionTime;
+	private float lastSnakeActionTime;
+	private float lastBiteTime;
 	
 	//-----AI Intervals
 	private float runInterval;
@@ -107,10 +107,10 @@ public class Controls: MonoBehaviour
 		}
 		// All AI timers start from the scene load, so the computer waits one full interval before
 		// its first action.
-		LastTimeActionElapsed = Time.realtimeSinceStartup;
-		lastTimeBiteElapsed = Time.realtimeSinceStartup;
-		LastTimeRunElapsed = Time.realtimeSinceStartup;
-		LastTimeSnakeActionElapsed = Time.realtimeSinceStartup;
+		lastActionTime = Time.realtimeSinceStartup;
+		lastBiteTime = Time.realtimeSinceStartup;
+		lastRunTime = Time.realtimeSinceStartup;
+		lastSnakeActionTime = Time.realtimeSinceStartup;
 	}
 	
 	void Update()
@@ -329,12 +329,12 @@ public class Controls: MonoBehaviour
 		
 		// The timer resets only when an action is taken, so the computer reacts the first frame a
 		// threat shows up after the interval.
-		if(Time.realtimeSinceStartup - LastTimeActionElapsed > actionInterval)
+		if(Time.realtimeSinceStartup - lastActionTime > actionInterval)
 		{
 			if(Snake.isAttackingInner || Snake.isAttackingOuter)
 			{
 				Human.SwitchSide();
-				LastTimeActionElapsed = Time.realtimeSinceStartup;
+				lastActionTime = Time.realtimeSinceStartup;
 			}
 			else
 			{
@@ -342,7 +342,7 @@ public class Controls: MonoBehaviour
 				if(GameObject.FindGameObjectsWithTag("shockwave").Length > 0)
 				{
 					Human.Jump();
-					LastTimeActionElapsed = Time.realtimeSinceStartup;
+					lastActionTime = Time.realtimeSinceStartup;
 				}
 			}
 		}
@@ -351,34 +351,34 @@ public class Controls: MonoBehaviour
 	
 	private void SnakeCompControls()
 	{
-		if(Time.realtimeSinceStartup - lastTimeBiteElapsed > snakeBiteInterval && !Snake.isBiting)
+		if(Time.realtimeSinceStartup - lastBiteTime > snakeBiteInterval && !Snake.isBiting)
 		{
 			// Range(0,2) returns 0 or 1, so each bite type has an equal chance.
 			int randomInt = UnityEngine.Random.Range(0,2);
 			if(randomInt == 0)
 			{
 				Snake.BigBite();
-				lastTimeBiteElapsed = Time.realtimeSinceStartup;
+				lastBiteTime = Time.realtimeSinceStartup;
 			}
 			else if(randomInt == 1)
 			{
 				Snake.SmallShockWaveBite();
-				lastTimeBiteElapsed = Time.realtimeSinceStartup;
+				lastBiteTime = Time.realtimeSinceStartup;
 			}
 		}
-		if(Time.realtimeSinceStartup - LastTimeSnakeActionElapsed > snakeActionInterval && !Snake.isAttackingInner && !Snake.isAttackingOuter)
+		if(Time.realtimeSinceStartup - lastSnakeActionTime > snakeActionInterval && !Snake.isAttackingInner && !Snake.isAttackingOuter)
 		{
             // The computer snake always attacks the side the human is on, so on hard it only waits
             // for the interval.
             if (Human.isOnOuterSnake)
             {
                 StartCoroutine(OuterAttackCoroutine());
-                LastTimeSnakeActionElapsed = Time.realtimeSinceStartup;
+                lastSnakeActionTime = Time.realtimeSinceStartup;
             }
             else
             {
                 StartCoroutine(InnerAttackCoroutine());
-                LastTimeSnakeActionElapsed = Time.realtimeSinceStartup;
+                lastSnakeActionTime = Time.realtimeSinceStartup;
             }
 		}
 	}
