@@ -12,7 +12,7 @@ public class Controls: MonoBehaviour
 	private static Quaternion humanDefaultRotation;
 	private static Quaternion snakeDefaultRotation;
 	public static bool player1IsHuman = true;
-	private static ScoreManager sm;
+	private static ScoreManager scoreManager;
 	private bool humanJumpDown = false;
 	private bool humanSwitchDown = false;
 
@@ -66,7 +66,7 @@ public class Controls: MonoBehaviour
         snakeTransform = GameObject.Find("SnakeParent").GetComponent<Transform>();
         humanDefaultRotation = humanTransform.rotation;
 		snakeDefaultRotation = snakeTransform.rotation;
-		sm = GameObject.FindGameObjectWithTag("ScoreManager").GetComponent<ScoreManager>();
+		scoreManager = GameObject.FindGameObjectWithTag("ScoreManager").GetComponent<ScoreManager>();
 		// GameMode 1 means one player against the computer; any other value, including an unset
 		// key, gives two human players.
 		if(PlayerPrefs.GetInt("GameMode") == 1)
@@ -179,11 +179,11 @@ public class Controls: MonoBehaviour
 		if(player1IsHuman)
 		{
 			//Human wins
-            sm.p1Score++;
+            scoreManager.p1Score++;
         }
 		else
 		{
-			sm.p2Score++;
+			scoreManager.p2Score++;
         }
 	}
 	
@@ -192,11 +192,11 @@ public class Controls: MonoBehaviour
 		if(player1IsHuman)
 		{
 			//Snake wins
-            sm.p2Score++;
+            scoreManager.p2Score++;
 		}
 		else
 		{
-            sm.p1Score++;
+            scoreManager.p1Score++;
 		}
 	}
 
